@@ -88,7 +88,8 @@ public class GameManager : MonoBehaviour
 
     public void DoPause()
     {
-
+        GlobalData.isInPause = !GlobalData.isInPause;
+        Time.timeScale = GlobalData.isInPause ? 0f : 1f;
     }
 
     public void DoReplay()

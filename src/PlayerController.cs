@@ -46,7 +46,7 @@ public class PlayerController : MonoBehaviour
     /// Swaps any existing vehicle for the one saved under CAR_PREFAB_KEY. On first launch the key
     /// is missing, so "char0" is stored and used.
     /// </summary>
-    private void SetPlayer()
+    public void SetPlayer()
     {
         if (playerView != null)
         {

@@ -78,6 +78,7 @@ public class UIPurchase : MonoBehaviour {
     }
 
     public void Select(ItemInfo info) {
+        Controller.self.playerController.SetPlayer();
     }
 
    

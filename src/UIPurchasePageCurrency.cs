@@ -1,0 +1,21 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// The coin balance shown in the shop. Until its screen first opens there is no label to write.
+/// </summary>
+public class UIPurchasePageCurrency : MonoBehaviour
+{
+    static Text label;
+    public Text text;
+
+    private void Awake()
+    {
+        label = text;
+    }
+
+    public static void UpdateCurrency(int balance)
+    {
+        if (label != null) label.text = balance.ToString();
+    }
+}
