@@ -10,17 +10,17 @@ public class PlayerView : MonoBehaviour
     public Material material;
     public bool isFlipped;
 
-    public float topSpeed = 20f;
-    public float acceleration = 30f;
-    public float braking = 10f;
+    const float TOP_SPEED = 20f;
+    const float ACCELERATION = 30f;
+    const float BRAKING = 10f;
 
     float turned;
     Quaternion lastRotation;
 
     public void Accelerate()
     {
-        rb.velocity += transform.forward * acceleration * Time.deltaTime;
-        SetFlatSpeed(Mathf.Min(FlatSpeed(), topSpeed));
+        rb.velocity += transform.forward * ACCELERATION * Time.deltaTime;
+        SetFlatSpeed(Mathf.Min(FlatSpeed(), TOP_SPEED));
     }
 
     /// <summary>
@@ -28,7 +28,7 @@ public class PlayerView : MonoBehaviour
     /// </summary>
     public void Brake()
     {
-        SetFlatSpeed(Mathf.Max(0, FlatSpeed() - braking * Time.deltaTime));
+        SetFlatSpeed(Mathf.Max(0, FlatSpeed() - BRAKING * Time.deltaTime));
     }
 
     float FlatSpeed()
