@@ -101,6 +101,8 @@ public class LevelController : MonoBehaviour
     }
 
     public void GenerateLevel(int noOfLevels)   {
+        // Seeded once: reseeded per set within the same millisecond, every set would be the same.
+        UnityEngine.Random.seed = DateTime.Now.Millisecond;
         for(int i = 0 ; i < noOfLevels ; i++)   {
             GameObject levelSet = Instantiate(GetPlatformSet());
             PlatformSetView platformSetView = levelSet.GetComponent<PlatformSetView>();
@@ -129,27 +131,22 @@ public class LevelController : MonoBehaviour
         int index = GetCurrentLevelIndex();
         if(index<2)
         {
-            UnityEngine.Random.seed = DateTime.Now.Millisecond;
             // Integer Range excludes its maximum, so this picks 1–3. Later tiers widen to 1–6,
             // 1–9, then every set but 0.
             return GetCurrentEnvironment().platforms[UnityEngine.Random.Range(1, 4)];    
         }
         else if (index >= 2 && index < 5)
         {   
-            UnityEngine.Random.seed = DateTime.Now.Millisecond;
             return GetCurrentEnvironment().platforms[UnityEngine.Random.Range(1, 7)];    
         }
         else if (index >= 5 && index < 15)
         {
-            UnityEngine.Random.seed = DateTime.Now.Millisecond;
             return GetCurrentEnvironment().platforms[UnityEngine.Random.Range(1, 10)];    
         }
         else if (index >= 15)
         {
-            UnityEngine.Random.seed = DateTime.Now.Millisecond;
             return GetCurrentEnvironment().platforms[UnityEngine.Random.Range(1, GetCurrentEnvironment().platforms.Length)];        
         }
-        UnityEngine.Random.seed = DateTime.Now.Millisecond;
         return GetCurrentEnvironment().platforms[UnityEngine.Random.Range(1, GetCurrentEnvironment().platforms.Length)];        
 
     }

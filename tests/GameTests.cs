@@ -221,6 +221,9 @@ public class GameTests
             LoadScene(level);
             Assert.Equal(sets, Engine.All<PlatformSetView>().Count());
         }
+        // Chained in one go, within a millisecond or two, the sets are still picked apart.
+        Level.GenerateLevel(20);
+        Assert.True(Engine.All<PlatformSetView>().Select(set => set.gameObject.name).Distinct().Count() > 3);
     }
 
     [Fact]
