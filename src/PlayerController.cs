@@ -53,14 +53,14 @@ public class PlayerController : MonoBehaviour
             Destroy(playerView.gameObject);
         }
 
-        if (!PlayerPrefs.HasKey("CAR_PREFAB_KEY"))
+        if (!PlayerPrefs.HasKey(CONSTANT.CAR_PREFAB_KEY))
         {
-            PlayerPrefs.SetString("CAR_PREFAB_KEY", "char0");
+            PlayerPrefs.SetString(CONSTANT.CAR_PREFAB_KEY, "char0");
         }
 
         // The path is built from the saved value, so a prefab under Prefabs/Cars must be named
         // exactly as stored.
-        GameObject o = Resources.Load("Prefabs/Cars/" + PlayerPrefs.GetString("CAR_PREFAB_KEY"), typeof(GameObject)) as GameObject;
+        GameObject o = Resources.Load(CONSTANT.CAR_PREFAB_PATH + PlayerPrefs.GetString(CONSTANT.CAR_PREFAB_KEY), typeof(GameObject)) as GameObject;
 
         ItemInfo ItemInfo = o.GetComponent<ItemInfo>();
         GameObject _playerView = Instantiate(ItemInfo.playerView.gameObject);
