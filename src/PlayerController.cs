@@ -62,21 +62,21 @@ public class PlayerController : MonoBehaviour
         // exactly as stored.
         GameObject o = Resources.Load(CONSTANT.CAR_PREFAB_PATH + PlayerPrefs.GetString(CONSTANT.CAR_PREFAB_KEY), typeof(GameObject)) as GameObject;
 
-        ItemInfo ItemInfo = o.GetComponent<ItemInfo>();
-        GameObject _playerView = Instantiate(ItemInfo.playerView.gameObject);
-        _playerView.transform.position = new Vector3(0, 1.8f, 1.64f);
-        _playerView.transform.localScale = Vect.one;
-        _playerView.transform.eulerAngles = Vect.zero;
+        ItemInfo itemInfo = o.GetComponent<ItemInfo>();
+        GameObject car = Instantiate(itemInfo.playerView.gameObject);
+        car.transform.position = new Vector3(0, 1.8f, 1.64f);
+        car.transform.localScale = Vect.one;
+        car.transform.eulerAngles = Vect.zero;
 
-        PlayerView p = _playerView.GetComponent<PlayerView>();
-        p.trailRenderer.enabled = true;
-        p.enabled = true;
+        PlayerView view = car.GetComponent<PlayerView>();
+        view.trailRenderer.enabled = true;
+        view.enabled = true;
         // The vehicle stays kinematic, and so still on the menu, until GameManager.DoPlay turns
         // physics on.
-        p.rb.isKinematic = true;
+        view.rb.isKinematic = true;
 
-        playerView = p;
-        _playerView.SetActive(true);
+        playerView = view;
+        car.SetActive(true);
     }
 
     public void ShowPerfect(string text = null)
