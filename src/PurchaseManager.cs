@@ -74,7 +74,6 @@ public class PurchaseManager : MonoBehaviour
 	/// </summary>
 	public ItemInfo GetLastSelectedItem(ItemInfo[] infos, string key)
 	{
-		var count = infos.Length;
 		var name = PlayerPrefs.GetString(key);
 
 		for (var i = 0; i < infos.Length; i++)
