@@ -195,15 +195,15 @@ public class PurchaseManager : MonoBehaviour
 
 	public bool IsCharacterAvailable()
 	{
-		var consumable = StoreManager.instance.nonConsumableProducts;
+		var products = StoreManager.instance.nonConsumableProducts;
 
 		// True only with at least 100 coins and at least one unowned product in the list.
 		if (StoreManager.GetBalance("VIRTUAL_CURRENCY") >= 100)
 		{
-			int count = consumable.Length;
+			int count = products.Length;
 			for (int i = 0; i < count; i++)
 			{
-				if (!StoreManager.IsPurchased(consumable[i].id))
+				if (!StoreManager.IsPurchased(products[i].id))
 				{
 					return true;
 				}
@@ -215,16 +215,16 @@ public class PurchaseManager : MonoBehaviour
 
 	public ItemInfo UnlockRandomCharacter(string path, string key)
 	{
-		var consumable = StoreManager.instance.nonConsumableProducts;
+		var products = StoreManager.instance.nonConsumableProducts;
 
-		var count = consumable.Length;
+		var count = products.Length;
 		notPurchasedItemList.Clear();
 
 		for (int i = 0; i < count; i++)
 		{
-			if (!StoreManager.IsPurchased(consumable[i].id))
+			if (!StoreManager.IsPurchased(products[i].id))
 			{
-				notPurchasedItemList.Add(consumable[i].id);
+				notPurchasedItemList.Add(products[i].id);
 			}
 		}
 
