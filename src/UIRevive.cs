@@ -8,19 +8,19 @@ public class UIRevive : MonoBehaviour {
     /// <summary>
     /// Fraction of the countdown left, from 1 down to 0.
     /// </summary>
-    float deltaTime = 1f;
+    float countdown = 1f;
 
     void OnEnable() {
-        deltaTime = 1f;
+        countdown = 1f;
     }
 
     void Update() {
-        if (deltaTime > 0) {
+        if (countdown > 0) {
             // Dividing by 5 makes the full countdown last 5 seconds. The skip button appears below
             // 0.6, about 2 s in.
-            deltaTime -= Time.deltaTime / 5f;
-            if (deltaTime < 0.6f) skipButton.SetActive(true);
-            reviveCounterImage.fillAmount = deltaTime;
+            countdown -= Time.deltaTime / 5f;
+            if (countdown < 0.6f) skipButton.SetActive(true);
+            reviveCounterImage.fillAmount = countdown;
         }
         else {
             UIGameOver.Instance.ShowGameOverMenu();
