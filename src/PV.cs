@@ -25,7 +25,7 @@ public class PV
 
     public static Vector3 v_0_20_0 = new Vector3(0, 20, 0);
     public static WaitForSeconds wait_1s = new WaitForSeconds(1);
-    public static WaitForSeconds wait_3s = new WaitForSeconds(2);
+    public static WaitForSeconds wait_2s = new WaitForSeconds(2);
     public static WaitForSeconds wait_4s = new WaitForSeconds(4);
     public static WaitForSeconds wait_p25s = new WaitForSeconds(0.25f);
     public static WaitForSeconds wait_p15s = new WaitForSeconds(0.15f);
