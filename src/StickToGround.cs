@@ -22,7 +22,7 @@ public class StickToGround : MonoBehaviour
     {
         RaycastHit hitInfo;
         var point = transform.position + transform.forward * offset;
-        var down = new Vector3(0, -1, 0);
+        var down = PV.v_0_m1_0;
 
         Debug.DrawRay(point, down * distance, Color.red);
         bool isHitGround = Physics.Raycast(point, down, out hitInfo, distance, mask);
