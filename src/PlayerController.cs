@@ -60,9 +60,9 @@ public class PlayerController : MonoBehaviour
 
         // The path is built from the saved value, so a prefab under Prefabs/Cars must be named
         // exactly as stored.
-        GameObject o = Resources.Load(CONSTANT.CAR_PREFAB_PATH + PlayerPrefs.GetString(CONSTANT.CAR_PREFAB_KEY), typeof(GameObject)) as GameObject;
+        GameObject prefab = Resources.Load(CONSTANT.CAR_PREFAB_PATH + PlayerPrefs.GetString(CONSTANT.CAR_PREFAB_KEY), typeof(GameObject)) as GameObject;
 
-        ItemInfo itemInfo = o.GetComponent<ItemInfo>();
+        ItemInfo itemInfo = prefab.GetComponent<ItemInfo>();
         GameObject car = Instantiate(itemInfo.playerView.gameObject);
         car.transform.position = new Vector3(0, 1.8f, 1.64f);
         car.transform.localScale = Vect.one;

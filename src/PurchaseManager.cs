@@ -46,9 +46,9 @@ public class PurchaseManager : MonoBehaviour
 
 		Debug.Log(item);
 
-		GameObject o = Resources.Load(path + item, typeof(GameObject)) as GameObject;
+		GameObject prefab = Resources.Load(path + item, typeof(GameObject)) as GameObject;
 
-		return o.GetComponent<ItemInfo>();
+		return prefab.GetComponent<ItemInfo>();
 	}
 
 	public void CheckLockUnlock(List<GameObject> infos)
@@ -234,9 +234,9 @@ public class PurchaseManager : MonoBehaviour
 
 		Debug.Log(id);
 
-		GameObject o = Resources.Load(path + id, typeof(GameObject)) as GameObject;
+		GameObject prefab = Resources.Load(path + id, typeof(GameObject)) as GameObject;
 
-		return o.GetComponent<ItemInfo>();
+		return prefab.GetComponent<ItemInfo>();
 	}
 
 	public void RestorePurchase()
